@@ -24,6 +24,7 @@ public class MainMenuScript : MonoBehaviour
 		helpScreen.SetActive(false);
 		ExitDialog = GameObject.Find("ExitDialog");
 		RateUs = GameObject.Find("RateUs");
+		ModeSelect = GameObject.Find("ModeSelect");
 		isMainMenuEnable = true;
 		ExitDialog.SetActive(false);
 		RateUs.SetActive(false);
