@@ -164,7 +164,8 @@ public class MainMenuScript : MonoBehaviour
 
 	public void RateUsBtn()
 	{
-		if(isMainMenuEnable)
+		// Pressed in the rate dialog, which itself blocks the menu while shown.
+		if(isMainMenuEnable || RateUs.activeSelf)
 		{
 			isMainMenuEnable = true;
 			RateUs.SetActive(false);

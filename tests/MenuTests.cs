@@ -94,6 +94,10 @@ public class MenuTests
 		Assert.StartsWith("OpenURL mailto:support@example.com?subject=", mail);
 		Assert.Contains("%20", mail);
 		Assert.DoesNotContain("+", mail);
+		output.GetStringBuilder().Clear();
+		Do("StoreBtnUp", "Backbtn", "RateUsBtn");
+		Assert.Contains("OpenURL https://example.com/rate", output.ToString());
+		Assert.False(Shown("RateUs"));
 		Do("StoreBtnUp", "Backbtn", "RateUsNo");
 		Assert.Equal(-900, GameObject.Find("RateUs").transform.localPosition.x);
 		PlayerPrefs.SetString("RatingDate", "");
