@@ -102,15 +102,15 @@ public class BusSelection : MonoBehaviour
 		}
 		else if(PlayerPrefs.GetInt("Vehicle"+vehcileNumber.ToString ())==0)
 		{
-			price.text=""+prices[vehcileNumber-1].ToString ()+"$";
+			price.text=prices[vehcileNumber-1].ToString ()+"$";
 			lockImage.SetActive(true);
 			buyButton.SetActive(true);
 			PlayBtn.SetActive(false);
 		}
-		totalEarning.text=""+Preferences.Instance.Coins.ToString ();
+		totalEarning.text=Preferences.Instance.Coins.ToString ();
 	}
 
-	void SetSpecsAndGUn()
+	void SetSpecsAndGun()
 	{
 		for (int i=0;i<buses.Length;i++)
 		{
@@ -177,7 +177,7 @@ public class BusSelection : MonoBehaviour
 		}
 		vehcileNumber=activeObjectIdx+1;
 		SetLock();
-		SetSpecsAndGUn();
+		SetSpecsAndGun();
 	}
 
 	public void RightFun()
@@ -191,6 +191,6 @@ public class BusSelection : MonoBehaviour
 		vehcileNumber=activeObjectIdx+1;
 		
 		SetLock();
-		SetSpecsAndGUn();
+		SetSpecsAndGun();
 	}
 }
