@@ -146,8 +146,6 @@ public class MainMenuScript : MonoBehaviour
 		RateUs.SetActive(false);
 
 		string email = ConsoliAds.Instance.SupportEmail();
-		string platfrom=string.Empty;
-		platfrom="Android";
 		string subject = MyEscapeURL("Feedback: Army Commando Sniper 3D | 1.0.6 | Google Play");
 
 		
@@ -204,9 +202,9 @@ public class MainMenuScript : MonoBehaviour
 	/// <summary>
 	/// Bounces the object to a local position over 0.5 s.
 	/// </summary>
-	void animateDialog(GameObject gameObj,Vector3 points)
+	void animateDialog(GameObject gameObj,Vector3 position)
 	{
-		iTween.MoveTo(gameObj,iTween.Hash("position",points,
+		iTween.MoveTo(gameObj,iTween.Hash("position",position,
 		                                             "islocal",true,
 		                                             "easeType",iTween.EaseType.easeOutBounce,
 		                                             "time",.5f));
