@@ -17,13 +17,13 @@ public class StoreManager : MonoBehaviour {
 
 
     /// <summary>
-    /// x is the store button index: 0 to 3 map to purchase indices 7, 4, 5 and 6; any other value
-    /// buys and logs nothing.
+    /// Store buttons 0 to 3 map to purchase indices 7, 4, 5 and 6; any other buttonIndex buys
+    /// and logs nothing.
     /// </summary>
-    public void UnlockBtn(int x)
+    public void UnlockBtn(int buttonIndex)
     {
 
-        switch (x)
+        switch (buttonIndex)
         {
             case 0:
                 GameAnalytics.NewProgressionEvent(GAProgressionStatus.Undefined,"Store","UnlockEveryThingClick");
